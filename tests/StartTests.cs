@@ -1,28 +1,11 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
 namespace TriggerBoxConfiguration.Tests
 {
-    public class StartTests : IDisposable
+    public class StartTests : FormTest
     {
-        readonly string m_Devices = Path.Combine(Path.GetTempPath(), "tbtest-" + Guid.NewGuid().ToString("N"));
-        MainForm m_Form;
-
-        public StartTests()
-        {
-            Directory.CreateDirectory(m_Devices);
-            Environment.SetEnvironmentVariable("PORTLIBRARY_DEVICES", m_Devices);
-            m_Form = Ui.Run(() => { MainForm form = new MainForm(); form.Show(); return form; });
-        }
-
-        public void Dispose()
-        {
-            Ui.Run(() => m_Form.Close());
-            Directory.Delete(m_Devices, true);
-        }
-
         [Fact]
         public void StartsDisconnectedWithEditorsDisabled()
         {
@@ -30,10 +13,10 @@ namespace TriggerBoxConfiguration.Tests
             Ui.Run(() =>
             {
                 Assert.Equal("TriggerBox Plus Configuration " + typeof(MainForm).Assembly.GetName().Version.ToString(3), m_Form.Text);
-                Assert.Equal("Disconnected", Ui.Field<Label>(m_Form, "Connection_Status").Text);
+                Assert.Equal("Disconnected", Get<Label>("Connection_Status").Text);
                 foreach (string name in new[] { "btnApply", "btnDefault", "gbEthernet", "gbWiFi", "gbBitSettings" })
                 {
-                    Assert.False(Ui.Field<Control>(m_Form, name).Enabled, name);
+                    Assert.False(Get<Control>(name).Enabled, name);
                 }
             });
         }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -67,6 +68,68 @@ namespace TriggerBoxConfiguration.Tests
         {
             return target.GetType().GetMethod(name, System.Reflection.BindingFlags.Instance
                 | System.Reflection.BindingFlags.NonPublic).Invoke(target, args);
+        }
+    }
+
+    /// <summary>
+    /// A shown MainForm scanning a device folder of its own, with the devices plugged into it.
+    /// </summary>
+    public abstract class FormTest : IDisposable
+    {
+        protected readonly string m_Devices = Path.Combine(Path.GetTempPath(), "tbtest-" + Guid.NewGuid().ToString("N"));
+        protected readonly MainForm m_Form;
+        protected TriggerBoxDevice.Device m_Device;
+
+        protected FormTest()
+        {
+            Directory.CreateDirectory(m_Devices);
+            Environment.SetEnvironmentVariable("PORTLIBRARY_DEVICES", m_Devices);
+            m_Form = Ui.Run(() => { MainForm form = new MainForm(); form.Show(); return form; });
+        }
+
+        public virtual void Dispose()
+        {
+            if (!Ui.Run(() => m_Form.IsDisposed))
+            {
+                CloseForm();
+            }
+            m_Device?.Dispose();
+            Directory.Delete(m_Devices, true);
+        }
+
+        /// <summary>
+        /// Closes the form as the user would; its scan timer, which only the process's end stops,
+        /// is stopped first so that it leaves the next test's devices alone.
+        /// </summary>
+        protected void CloseForm()
+        {
+            Ui.Run(() =>
+            {
+                Get<System.Windows.Forms.Timer>("m_PortScanTimer").Stop();
+                m_Form.Close();
+            });
+        }
+
+        protected TriggerBoxDevice.Device Plug(string description = "TriggerBox2 LSL", string vid = "1103", string pid = "0022")
+        {
+            m_Device = new TriggerBoxDevice.Device(m_Devices, description, vid, pid);
+            m_Device.Start();
+            return m_Device;
+        }
+
+        protected T Get<T>(string name)
+        {
+            return Ui.Field<T>(m_Form, name);
+        }
+
+        protected string Status
+        {
+            get { return Ui.Run(() => Get<Label>("Connection_Status").Text); }
+        }
+
+        protected void WaitForStatus(string status, int seconds = 15)
+        {
+            Ui.WaitFor(() => Get<Label>("Connection_Status").Text == status, seconds);
         }
     }
 }
