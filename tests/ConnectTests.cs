@@ -1,5 +1,4 @@
 using System.IO;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -62,7 +61,7 @@ namespace TriggerBoxConfiguration.Tests
             string link = Path.Combine(m_Devices, "1103_0022_TriggerBox2 LSL");
             TriggerBoxDevice.Device.symlink("/dev/null", link);
 
-            Ui.WaitFor(() => ErrorText() == "Failed to switch into configuration mode", 20);
+            Ui.WaitFor(() => ErrorOf("Connection_Status") == "Failed to switch into configuration mode", 20);
             Assert.Equal("Disconnected", Status);
 
             File.Delete(link);
@@ -75,7 +74,7 @@ namespace TriggerBoxConfiguration.Tests
         {
             TriggerBoxDevice.Device.symlink("/dev/no-such-port", Path.Combine(m_Devices, "1103_0022_TriggerBox2 LSL"));
 
-            Ui.WaitFor(() => ErrorText().StartsWith("Failed to open the port: "));
+            Ui.WaitFor(() => ErrorOf("Connection_Status").StartsWith("Failed to open the port: "));
             Assert.Equal("Disconnected", Status);
         }
 
@@ -89,13 +88,6 @@ namespace TriggerBoxConfiguration.Tests
 
             Assert.Equal("exit", device.Received[device.Received.Count - 1]);
             Assert.False(Get<TriggerBoxConfig>("m_Configurator").IsConnected);
-        }
-
-        string ErrorText()
-        {
-            object errorProvider = Get<object>("errorProvider");
-            return (string)errorProvider.GetType().GetMethod("GetError")
-                .Invoke(errorProvider, new object[] { Get<Label>("Connection_Status") });
         }
     }
 }

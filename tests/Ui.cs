@@ -127,6 +127,18 @@ namespace TriggerBoxConfiguration.Tests
             get { return Ui.Run(() => Get<Label>("Connection_Status").Text); }
         }
 
+        protected string ErrorOf(string controlName)
+        {
+            object errorProvider = Get<object>("errorProvider");
+            return (string)errorProvider.GetType().GetMethod("GetError")
+                .Invoke(errorProvider, new object[] { Get<Control>(controlName) });
+        }
+
+        protected void Click(string handler)
+        {
+            Ui.Call(m_Form, handler, null, EventArgs.Empty);
+        }
+
         protected void WaitForStatus(string status, int seconds = 15)
         {
             Ui.WaitFor(() => Get<Label>("Connection_Status").Text == status, seconds);
