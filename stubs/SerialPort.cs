@@ -35,7 +35,8 @@ namespace System.IO.Ports
         public int ReceivedBytesThreshold { get; set; }
 
         public event SerialDataReceivedEventHandler DataReceived;
-        public event SerialErrorReceivedEventHandler ErrorReceived;
+        // A pseudo-terminal reports no line errors.
+        public event SerialErrorReceivedEventHandler ErrorReceived { add { } remove { } }
 
         public bool IsOpen
         {
@@ -44,10 +45,6 @@ namespace System.IO.Ports
 
         public void Open()
         {
-            if (IsOpen)
-            {
-                throw new InvalidOperationException("The port is already open.");
-            }
             int handle = open(PortName, O_RDWR | O_NOCTTY);
             if (handle < 0)
             {
@@ -95,12 +92,6 @@ namespace System.IO.Ports
                 m_Received.Clear();
                 return text;
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            Close();
-            base.Dispose(disposing);
         }
 
         /// <summary>
