@@ -26,13 +26,8 @@ namespace TriggerBoxConfiguration.Tests
         {
             Ui.Run(() => m_Form.WindowState = FormWindowState.Minimized);
             Ui.WaitFor(() => m_Form.WindowState == FormWindowState.Minimized);
-            Ui.Run(() =>
-            {
-                Message message = Message.Create(m_Form.Handle, NativeMethods.WM_SHOWME, IntPtr.Zero, IntPtr.Zero);
-                object[] args = { message };
-                typeof(MainForm).GetMethod("WndProc", System.Reflection.BindingFlags.Instance
-                    | System.Reflection.BindingFlags.NonPublic).Invoke(m_Form, args);
-            });
+            Ui.Run(() => Ui.Call(m_Form, "WndProc",
+                Message.Create(m_Form.Handle, NativeMethods.WM_SHOWME, IntPtr.Zero, IntPtr.Zero)));
             Ui.WaitFor(() => m_Form.WindowState == FormWindowState.Normal);
         }
     }

@@ -15,6 +15,7 @@ namespace TriggerBoxConfiguration.Tests
         {
             m_Config.ClosePort();
             m_Device.Dispose();
+            Directory.Delete(m_Devices, true);
         }
 
         void Connect(TriggerBoxDevice.Device device)
