@@ -472,6 +472,7 @@ namespace TriggerBoxConfiguration
                 catch (Exception ex)
                 {
                     errorProvider.SetError(btnApply, "Failed to update properties: " + ex.Message);
+                    return;
                 }
 
                 // re-write config and reboot
@@ -606,6 +607,7 @@ namespace TriggerBoxConfiguration
                 catch (Exception ex)
                 {
                     errorProvider.SetError(label_SerialNumber, "Failed to update serial number: " + ex.Message);
+                    return;
                 }
 
                 // re-write config and reboot

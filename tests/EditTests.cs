@@ -9,6 +9,17 @@ namespace TriggerBoxConfiguration.Tests
 {
     public class EditTests : FormTest
     {
+        /// <summary>Refuses to store the Ethernet mode and the serial number.</summary>
+        internal class RefusingDevice : TriggerBoxDevice.Device
+        {
+            public RefusingDevice(string folder) : base(folder) { }
+
+            protected override string Answer(string line)
+            {
+                return line.StartsWith("ethmode;") || line.StartsWith("sn;") ? "ERR" : base.Answer(line);
+            }
+        }
+
         void Check(string radioButton)
         {
             Get<RadioButton>(radioButton).Checked = true;
@@ -118,6 +129,22 @@ namespace TriggerBoxConfiguration.Tests
         }
 
         [Fact]
+        public void ApplyThatFailsToWriteASettingDoesNotRestart()
+        {
+            m_Device = new RefusingDevice(m_Devices);
+            m_Device.Start();
+            WaitForStatus("Connected");
+
+            Ui.Run(() =>
+            {
+                Click("btnApply_Click");
+                Assert.StartsWith("Failed to update properties", ErrorOf("btnApply"));
+                Assert.Equal("Connected", Status);
+            });
+            Assert.DoesNotContain("boot", m_Device.Received);
+        }
+
+        [Fact]
         public void DefaultSettingsFillTheFormAndWriteNothing()
         {
             TriggerBoxDevice.Device device = Plug();
@@ -202,6 +229,33 @@ namespace TriggerBoxConfiguration.Tests
             Assert.Contains("boot", device.Received);
             device.Received.Clear();
             Ui.WaitFor(() => device.Received.Contains("sn") && Status == "Connected", 20);
+        }
+
+        [Fact]
+        public void RefusedSerialNumberIsMarkedAndDoesNotRestart()
+        {
+            Ui.WaitFor(() => m_Form.Text != "TriggerBox Plus Configuration");
+            Ui.Run(() =>
+            {
+                typeof(MainForm).GetField("m_IsProductionTool", System.Reflection.BindingFlags.Instance
+                    | System.Reflection.BindingFlags.NonPublic).SetValue(m_Form, true);
+                Ui.Call(m_Form, "ConnectionState", false, false);
+            });
+            m_Device = new EditTests.RefusingDevice(m_Devices);
+            m_Device.Start();
+            WaitForStatus("Connected");
+
+            Ui.Post(() => Click("btnSerialEdit_Click"));
+            Ui.WaitFor(() => InputBoxForm() != null);
+            Ui.Run(() => { Answer("123456-7890"); });
+            Ui.WaitFor(() => InputBoxForm() == null);
+            Ui.Run(() =>
+            {
+                Assert.StartsWith("Failed to update serial number", ErrorOf("label_SerialNumber"));
+                Assert.Equal("100200-0001", Get<Label>("label_SerialNumber").Text);
+                Assert.Equal("Connected", Status);
+            });
+            Assert.DoesNotContain("boot", m_Device.Received);
         }
 
         [Fact]
