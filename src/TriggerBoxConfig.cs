@@ -13,6 +13,7 @@ namespace TriggerBoxConfiguration
 
         protected SerialPort m_SerialPort = new SerialPort();
         protected string m_ReceiveBuffer = "";
+        readonly object m_lockReceive = new object();
 
         /// <summary>
         /// One completion source per query; it is non-null only while its getter waits, so replies
@@ -216,22 +217,26 @@ namespace TriggerBoxConfiguration
         /// </summary>
         protected virtual void SerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            SerialPort sp = (SerialPort)sender;
-            string indata = sp.ReadExisting();
-
-            // Line feeds are dropped and lines split on carriage returns, so both "\r" and "\r\n"
-            // endings work.
-            m_ReceiveBuffer += indata.Replace("\n","");
-            string [] lines = m_ReceiveBuffer.Split('\r'); // IF WE RECEIVED A PARTIAL COMMAND (no carriage return received yet), leave it as a partial command till some other data comes in                      
-
-            // The last element is the text after the final carriage return. It may be empty or a
-            // partial line, so it is kept for the next read instead of being parsed. Example:
-            // "sn;123\rfw;1." parses "sn;123" and keeps "fw;1.".
-            for (int i = 0; i<(lines.Length-1); i++)
+            // Events may overlap on several thread-pool threads, so reading and parsing take turns.
+            lock (m_lockReceive)
             {
-                CommandInterpreter(lines[i]);
+                SerialPort sp = (SerialPort)sender;
+                string indata = sp.ReadExisting();
+
+                // Line feeds are dropped and lines split on carriage returns, so both "\r" and "\r\n"
+                // endings work.
+                m_ReceiveBuffer += indata.Replace("\n","");
+                string [] lines = m_ReceiveBuffer.Split('\r'); // IF WE RECEIVED A PARTIAL COMMAND (no carriage return received yet), leave it as a partial command till some other data comes in                      
+
+                // The last element is the text after the final carriage return. It may be empty or a
+                // partial line, so it is kept for the next read instead of being parsed. Example:
+                // "sn;123\rfw;1." parses "sn;123" and keeps "fw;1.".
+                for (int i = 0; i<(lines.Length-1); i++)
+                {
+                    CommandInterpreter(lines[i]);
+                }
+                m_ReceiveBuffer = lines[lines.Length-1];
             }
-            m_ReceiveBuffer = lines[lines.Length-1];
         }
 
         protected void CommandInterpreter(string line)
