@@ -248,7 +248,7 @@ namespace TriggerBoxConfiguration.Tests
             Ui.Post(() => Click("btnSerialEdit_Click"));
             Ui.WaitFor(() => InputBoxForm() != null);
             Ui.Run(() => { Answer("123456-7890"); });
-            Ui.WaitFor(() => InputBoxForm() == null);
+            Ui.WaitFor(() => ErrorOf("label_SerialNumber") != "");
             Ui.Run(() =>
             {
                 Assert.StartsWith("Failed to update serial number", ErrorOf("label_SerialNumber"));
