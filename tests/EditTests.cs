@@ -131,8 +131,7 @@ namespace TriggerBoxConfiguration.Tests
         [Fact]
         public void ApplyThatFailsToWriteASettingDoesNotRestart()
         {
-            m_Device = new RefusingDevice(m_Devices);
-            m_Device.Start();
+            Plug(new RefusingDevice(m_Devices));
             WaitForStatus("Connected");
 
             Ui.Run(() =>
@@ -194,8 +193,8 @@ namespace TriggerBoxConfiguration.Tests
             return inputBox.Controls.OfType<Label>().Last().Text;
         }
 
-        [Fact]
-        public void SettingsStayLockedAndTheSerialNumberIsEdited()
+        /// <summary>Turns the shown form into the production tool, as a production name would.</summary>
+        void MakeProductionTool()
         {
             Ui.WaitFor(() => m_Form.Text != "TriggerBox Plus Configuration");
             Ui.Run(() =>
@@ -204,6 +203,12 @@ namespace TriggerBoxConfiguration.Tests
                     | System.Reflection.BindingFlags.NonPublic).SetValue(m_Form, true);
                 Ui.Call(m_Form, "ConnectionState", false, false);
             });
+        }
+
+        [Fact]
+        public void SettingsStayLockedAndTheSerialNumberIsEdited()
+        {
+            MakeProductionTool();
             TriggerBoxDevice.Device device = Plug();
             WaitForStatus("Connected");
             Ui.Run(() =>
@@ -234,15 +239,8 @@ namespace TriggerBoxConfiguration.Tests
         [Fact]
         public void RefusedSerialNumberIsMarkedAndDoesNotRestart()
         {
-            Ui.WaitFor(() => m_Form.Text != "TriggerBox Plus Configuration");
-            Ui.Run(() =>
-            {
-                typeof(MainForm).GetField("m_IsProductionTool", System.Reflection.BindingFlags.Instance
-                    | System.Reflection.BindingFlags.NonPublic).SetValue(m_Form, true);
-                Ui.Call(m_Form, "ConnectionState", false, false);
-            });
-            m_Device = new EditTests.RefusingDevice(m_Devices);
-            m_Device.Start();
+            MakeProductionTool();
+            Plug(new EditTests.RefusingDevice(m_Devices));
             WaitForStatus("Connected");
 
             Ui.Post(() => Click("btnSerialEdit_Click"));

@@ -112,7 +112,12 @@ namespace TriggerBoxConfiguration.Tests
 
         protected TriggerBoxDevice.Device Plug(string description = "TriggerBox2 LSL", string vid = "1103", string pid = "0022")
         {
-            m_Device = new TriggerBoxDevice.Device(m_Devices, description, vid, pid);
+            return Plug(new TriggerBoxDevice.Device(m_Devices, description, vid, pid));
+        }
+
+        protected TriggerBoxDevice.Device Plug(TriggerBoxDevice.Device device)
+        {
+            m_Device = device;
             m_Device.Start();
             return m_Device;
         }
