@@ -211,13 +211,13 @@ namespace TriggerBoxConfiguration
                                 // writes the same codes back.
                                 switch (m_Configurator.EthernetMode)
                                 {
-                                    case 1:
+                                    case TriggerBoxConfig.ETH_DHCP_S:
                                         rbEthernetDHCPs.Checked = true;
                                         break;
-                                    case 2:
+                                    case TriggerBoxConfig.ETH_DHCP_C:
                                         rbEthernetDHCPc.Checked = true;
                                         break;
-                                    case 3:
+                                    case TriggerBoxConfig.ETH_STATIC:
                                         rbEthernetStatic.Checked = true;
                                         break;
                                     default:
@@ -230,10 +230,10 @@ namespace TriggerBoxConfiguration
                                 // forces Ethernet to Off on screen.
                                 switch (m_Configurator.WiFiMode)
                                 {
-                                    case 1:
+                                    case TriggerBoxConfig.WIFI_AP:
                                         rbWiFiAP.Checked = true;
                                         break;
-                                    case 2:
+                                    case TriggerBoxConfig.WIFI_STA:
                                         rbWiFiSTA.Checked = true;
                                         break;
                                     default:
@@ -242,7 +242,7 @@ namespace TriggerBoxConfiguration
                                 }
                                 // LSL bit mode 0 means bits 0-15 and anything else shows as bits
                                 // 0-7. btnApply_Click writes 1 for bits 0-7.
-                                if (m_Configurator.LslBitMode == 0)
+                                if (m_Configurator.LslBitMode == TriggerBoxConfig.BITS_ALL)
                                 {
                                     rbLslBits_0_15.Checked = true;
                                 }
@@ -252,7 +252,7 @@ namespace TriggerBoxConfiguration
                                 }
                                 // Serial bit mode 2 means bits 8-15 and anything else shows as
                                 // bits 0-7. btnApply_Click writes 1 for bits 0-7.
-                                if (m_Configurator.SerialBitMode == 2)
+                                if (m_Configurator.SerialBitMode == TriggerBoxConfig.BITS_UPPER)
                                 {
                                     rbSerialBits_8_15.Checked = true;
                                 }
@@ -311,24 +311,24 @@ namespace TriggerBoxConfiguration
                         // "waiting", state 2 appends the current IP, and any other value leaves
                         // the bare caption.
                         var currentState = m_Configurator.NetworkConnectionState;
-                        if (m_Configurator.EthernetMode != 0)
+                        if (m_Configurator.EthernetMode != TriggerBoxConfig.ETH_OFF)
                         {
-                            if (currentState == 1)
+                            if (currentState == TriggerBoxConfig.CONN_WAITING)
                             {
                                 ethernetConnectionString += " waiting ... ";
                             }
-                            else if (currentState == 2)
+                            else if (currentState == TriggerBoxConfig.CONN_CONNECTED)
                             {
                                 ethernetConnectionString += " connected (" + m_Configurator.NetworkCurrentIP + ")";
                             }
                         }
-                        if (m_Configurator.WiFiMode != 0)
+                        if (m_Configurator.WiFiMode != TriggerBoxConfig.WIFI_OFF)
                         {
-                            if (currentState == 1)
+                            if (currentState == TriggerBoxConfig.CONN_WAITING)
                             {
                                 wifiConnectionString += " waiting ... ";
                             }
-                            else if (currentState == 2)
+                            else if (currentState == TriggerBoxConfig.CONN_CONNECTED)
                             {
                                 wifiConnectionString += " connected (" + m_Configurator.NetworkCurrentIP +")";
                             }
@@ -423,48 +423,48 @@ namespace TriggerBoxConfiguration
                         m_Configurator.WiFiPassword = tbWiFiPassword.Text;
                         // The mode variable is reused for each setting. Every branch assigns it,
                         // so no value carries over from the previous setting.
-                        int mode = 0;
+                        int mode = TriggerBoxConfig.ETH_OFF;
                         if (rbEthernetDHCPs.Checked)
                         {
-                            mode = 1;
+                            mode = TriggerBoxConfig.ETH_DHCP_S;
                         }
                         else if (rbEthernetDHCPc.Checked)
                         {
-                            mode = 2;
+                            mode = TriggerBoxConfig.ETH_DHCP_C;
                         }
                         else if (rbEthernetStatic.Checked)
                         {
-                            mode = 3;
+                            mode = TriggerBoxConfig.ETH_STATIC;
                         }
                         m_Configurator.EthernetMode = mode;
 
-                        mode = 0;
+                        mode = TriggerBoxConfig.WIFI_OFF;
                         if (rbWiFiAP.Checked)
                         {
-                            mode = 1;
+                            mode = TriggerBoxConfig.WIFI_AP;
                         }
                         else if (rbWiFiSTA.Checked)
                         {
-                            mode = 2;
+                            mode = TriggerBoxConfig.WIFI_STA;
                         }
                         m_Configurator.WiFiMode = mode;
 
                         if (rbLslBits_0_15.Checked)
                         {
-                            mode = 0;
+                            mode = TriggerBoxConfig.BITS_ALL;
                         }
                         else
                         {
-                            mode = 1;
+                            mode = TriggerBoxConfig.BITS_LOWER;
                         }
                         m_Configurator.LslBitMode = mode;
                         if (rbSerialBits_0_7.Checked)
                         {
-                            mode = 1;
+                            mode = TriggerBoxConfig.BITS_LOWER;
                         }
                         else
                         {
-                            mode = 2;
+                            mode = TriggerBoxConfig.BITS_UPPER;
                         }
                         m_Configurator.SerialBitMode = mode;
                     }
